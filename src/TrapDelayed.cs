@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class TrapDelayed : MonoBehaviour
+{
+    public Transform StaticWallTransform;
+    private GameObject Wall;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.gameObject.name == "Player")
+        {
+            // The wall appears one second later; if the trap is destroyed first, the pending
+            // Invoke is dropped.
+            Invoke("DoSomething", 1.0f);
+        }
+    }
+
+    /// <summary>
+    /// Same as Trap: only the most recent wall is kept in Wall.
+    /// </summary>
+    void DoSomething()
+    {
+        Transform currentTansform = null;
+
+        currentTansform = Instantiate(StaticWallTransform, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
+        currentTansform.name = "Trap_StaticWall_[" + transform.position.x + "," + transform.position.y + "]";
+        Wall = currentTansform.gameObject;
+
+        Debug.Log("ahahahahahahah CHEHHHH");
+    }
+
+    /// <summary>
+    /// Removes the spawned wall when the trap is cleared by a reset.
+    /// </summary>
+    void OnDestroy()
+    {
+        Destroy(Wall);
+    }
+}
