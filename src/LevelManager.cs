@@ -29,10 +29,10 @@ public class LevelManager : MonoBehaviour
     void Update()
     {
         float t = Time.time - startTime;
-        // Example: t = 125.7 gives "2"; seconds are rounded, so 59.6 shows as "60" rather than
-        // rolling the minute.
+        // Example: t = 125.7 gives "2" and "5"; seconds are truncated as the minutes are, so 59.6
+        // shows as "0:59" and 60 rolls the minute to "1:0".
         string min = ((int)t / 60).ToString();
-        string sec = (t % 60).ToString("f0");
+        string sec = ((int)t % 60).ToString();
         TimerText.text = min + ":" + sec;
         CoinFoundText.text = "Coins: " + CoinFound.ToString();
         ChestFoundText.text = "Chests: " + ChestFound.ToString();
