@@ -22,7 +22,7 @@ public static class Game
         Transform exit = Prefab<Exit>("Exit");
         Transform player = Prefab<PlayerMovement>("Player");
         PlayerMovement movement = player.GetComponent<PlayerMovement>();
-        movement.moveSpeed = 5;
+        movement.moveSpeed = 6.25f;
         movement.animator = player.gameObject.AddComponent<Animator>();
         movement.rigidbody = player.gameObject.AddComponent<Rigidbody2D>();
         movement.CheckpointTransform = new GameObject("Checkpoint").transform;
