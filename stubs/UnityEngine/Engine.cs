@@ -109,7 +109,11 @@ namespace UnityEngine
             {
                 Vector2 velocity = body.GetComponent<Rigidbody2D>().velocity;
                 body.transform.position += new Vector3((float)(velocity.x * step), (float)(velocity.y * step), 0);
-                foreach (GameObject other in colliders.Where(o => o != body && body.GetComponent<Collider2D>() != null))
+                if (body.GetComponent<Collider2D>() == null)
+                {
+                    continue;
+                }
+                foreach (GameObject other in colliders.Where(o => o != body))
                 {
                     Vector3 distance = body.transform.position - other.transform.position;
                     if (Math.Abs(distance.x) >= 1 || Math.Abs(distance.y) >= 1)
