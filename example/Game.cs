@@ -37,8 +37,9 @@ public static class Game
         Transform delayedTrap = Prefab<TrapDelayed>("TrapDelayed");
         delayedTrap.GetComponent<TrapDelayed>().StaticWallTransform = staticWall;
 
-        Engine.scenes.Add(("Menu", () => new GameObject("Buttons").AddComponent<MenuButtonFunctions>()));
-        Engine.scenes.Add(("Credits", () => new GameObject("Buttons").AddComponent<MenuButtonFunctions>()));
+        Action buttons = () => new GameObject("Buttons").AddComponent<MenuButtonFunctions>();
+        Engine.scenes.Add(("Menu", buttons));
+        Engine.scenes.Add(("Credits", buttons));
         Engine.scenes.Add(("RalrinixTest", () =>
         {
             GameObject hud = new GameObject("LevelManager");
@@ -88,9 +89,9 @@ public static class Game
             Engine.Frame();
             return Line();
         }
+        Engine.held.Add(key);
         for (int frame = parts.Length > 1 ? int.Parse(parts[1]) : 1; frame > 0; frame--)
         {
-            Engine.held.Add(key);
             Engine.Frame();
         }
         Engine.held.Clear();
