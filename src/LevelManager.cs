@@ -29,10 +29,10 @@ public class LevelManager : MonoBehaviour
     void Update()
     {
         float t = Time.time - startTime;
-        // Example: t = 125.7 gives "2" and "5"; seconds are truncated as the minutes are, so 59.6
-        // shows as "0:59" and 60 rolls the minute to "1:0".
+        // Example: t = 125.7 gives "2" and "05"; seconds are truncated as the minutes are, so 59.6
+        // shows as "0:59" and 60 rolls the minute to "1:00".
         string min = ((int)t / 60).ToString();
-        string sec = ((int)t % 60).ToString();
+        string sec = ((int)t % 60).ToString("00");
         TimerText.text = min + ":" + sec;
         CoinFoundText.text = "Coins: " + CoinFound.ToString();
         ChestFoundText.text = "Chests: " + ChestFound.ToString();

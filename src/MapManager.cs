@@ -138,7 +138,8 @@ public class MapManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Rows are the count of newlines + 1; columns come from the index of the first newline.
+    /// Rows are the count of newlines + 1, less a newline that ends the text; columns come from the
+    /// index of the first newline.
     /// </summary>
     Vector2Int getMapSize()
     {
@@ -149,17 +150,20 @@ public class MapManager : MonoBehaviour
         {
             if (mapp.text[i] == '\n')
             {
-                x++;
+                if (i < mapp.text.Length - 1)
+                {
+                    x++;
+                }
                 if (firstLine == 0)
                 {
-                    y = i;
+                    // Example: "SSS\r\n" puts the first '\n' at 4 and "SSS\n" at 3, both giving 3
+                    // columns.
+                    y = mapp.text[i - 1] == '\r' ? i - 1 : i;
                     firstLine++;
                 }
             }
         }
-        // Example: "SSS\r\n" puts the first '\n' at 4, giving 3 columns; the -1 assumes a "\r\n"
-        // line ending.
-        return new Vector2Int(x + 1, y - 1);
+        return new Vector2Int(x + 1, y);
     }
 
     void clearMap()

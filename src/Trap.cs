@@ -25,9 +25,10 @@ public class Trap : MonoBehaviour
         {
             Transform currentTansform = null;
 
+            Destroy(Wall);
             currentTansform = Instantiate(StaticWallTransform, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
             currentTansform.name = "Trap_StaticWall_[" + transform.position.x + "," + transform.position.y + "]";
-            // Only the last wall is tracked, so repeated triggers leave the earlier walls behind.
+            // A repeated trigger replaces the tracked wall, so only one wall stands on the tile.
             Wall = currentTansform.gameObject;
 
             Debug.Log("ahahahahahahah CHEHHHH");

@@ -27,12 +27,13 @@ public class TrapDelayed : MonoBehaviour
     }
 
     /// <summary>
-    /// Same as Trap: only the most recent wall is kept in Wall.
+    /// Same as Trap: a second entry within the second replaces the wall kept in Wall.
     /// </summary>
     void DoSomething()
     {
         Transform currentTansform = null;
 
+        Destroy(Wall);
         currentTansform = Instantiate(StaticWallTransform, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
         currentTansform.name = "Trap_StaticWall_[" + transform.position.x + "," + transform.position.y + "]";
         Wall = currentTansform.gameObject;

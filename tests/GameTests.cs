@@ -12,9 +12,9 @@ public class GameTests
     // The player walks a cell in 8 frames.
     private const string Map = "SSSSSSS\r\nSdDPCcS\r\nSMVVVES\r\nSTVVVVS\r\nSSSSSSS";
 
-    private static LevelManager Play()
+    private static LevelManager Play(string map = Map)
     {
-        Game.Build("Test", Map);
+        Game.Build("Test", map);
         Game.Step("Play");
         Game.Step("None");
         return GameObject.Find("LevelManager").GetComponent<LevelManager>();
@@ -30,10 +30,14 @@ public class GameTests
         Assert.Equal(y, position.y, 0.001f);
     }
 
-    [Fact]
-    public void PlayBuildsTheLevelFromTheMap()
+    // Lines may also end in LF, and the last row may end in a newline.
+    [Theory]
+    [InlineData(Map)]
+    [InlineData(Map + "\r\n")]
+    [InlineData("SSSSSSS\nSdDPCcS\nSMVVVES\nSTVVVVS\nSSSSSSS")]
+    public void PlayBuildsTheLevelFromTheMap(string map)
     {
-        Play();
+        Play(map);
         string[] rows = Map.Split("\r\n");
         string names = "S:StaticWall_,M:MovableWallSpawn_,P:PlayerSpawn,E:Exit_,C:Coin_,T:Tree_,c:Chest_,D:Trap_,d:TrapDelayed_";
         for (int row = 0; row < rows.Length; row++)
@@ -140,7 +144,7 @@ public class GameTests
         Game.Step("None*2980");
         Assert.Equal("0:59", level.TimerText.text);
         Game.Step("None*20");
-        Assert.Equal("1:0", level.TimerText.text);
+        Assert.Equal("1:00", level.TimerText.text);
     }
 
     [Fact]
