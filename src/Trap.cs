@@ -23,13 +23,13 @@ public class Trap : MonoBehaviour
     {
         if (other.gameObject.name == "Player")
         {
-            Transform currentTansform = null;
+            Transform currentTransform = null;
 
             Destroy(Wall);
-            currentTansform = Instantiate(StaticWallTransform, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
-            currentTansform.name = "Trap_StaticWall_[" + transform.position.x + "," + transform.position.y + "]";
+            currentTransform = Instantiate(StaticWallTransform, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
+            currentTransform.name = "Trap_StaticWall_[" + transform.position.x + "," + transform.position.y + "]";
             // A repeated trigger replaces the tracked wall, so only one wall stands on the tile.
-            Wall = currentTansform.gameObject;
+            Wall = currentTransform.gameObject;
 
             Debug.Log("ahahahahahahah CHEHHHH");
         }

@@ -31,12 +31,12 @@ public class TrapDelayed : MonoBehaviour
     /// </summary>
     void DoSomething()
     {
-        Transform currentTansform = null;
+        Transform currentTransform = null;
 
         Destroy(Wall);
-        currentTansform = Instantiate(StaticWallTransform, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
-        currentTansform.name = "Trap_StaticWall_[" + transform.position.x + "," + transform.position.y + "]";
-        Wall = currentTansform.gameObject;
+        currentTransform = Instantiate(StaticWallTransform, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.identity);
+        currentTransform.name = "Trap_StaticWall_[" + transform.position.x + "," + transform.position.y + "]";
+        Wall = currentTransform.gameObject;
 
         Debug.Log("ahahahahahahah CHEHHHH");
     }
