@@ -93,7 +93,7 @@ public class MapManager : MonoBehaviour
                         currentTransform.name = "PlayerSpawn[" + positionX + "," + positionY + "]";
                         // Each 'P' spawns a player; with several, only the last is kept in Player
                         // for a reset.
-                        InstanciateAndSpawnTransformPlayer(positionX, positionY);
+                        SpawnPlayer(positionX, positionY);
                         break;
                     case 'E':
                         currentTransform = Instantiate(ExitTransform, new Vector3(positionX, positionY, 0), Quaternion.identity);
@@ -179,11 +179,11 @@ public class MapManager : MonoBehaviour
         }
     }
 
-    void InstanciateAndSpawnTransformPlayer(float positionX, float positionY)
+    void SpawnPlayer(float positionX, float positionY)
     {
-        Transform PlayerTransformm = Instantiate(PlayerTransform, new Vector3(positionX, positionY, 0), Quaternion.identity);
+        Transform playerInstance = Instantiate(PlayerTransform, new Vector3(positionX, positionY, 0), Quaternion.identity);
         // The name "Player" is what every trigger script checks for.
-        PlayerTransformm.name = "Player";
-        Player = PlayerTransformm.gameObject;
+        playerInstance.name = "Player";
+        Player = playerInstance.gameObject;
     }
 }

@@ -58,9 +58,9 @@ public class PlayerMovement : MonoBehaviour
         // E alternates: the first press drops a marker, the next teleports there and removes it.
         if (Input.GetKeyDown(KeyCode.E) && !HasCheckpoint)
         {
-            Transform CheckpointTransformm = Instantiate(CheckpointTransform, new Vector3(this.transform.position.x, this.transform.position.y, 0), Quaternion.identity);
-            CheckpointTransformm.name = "Checkpoint";
-            Checkpoint = CheckpointTransformm.gameObject;
+            Transform checkpointInstance = Instantiate(CheckpointTransform, new Vector3(this.transform.position.x, this.transform.position.y, 0), Quaternion.identity);
+            checkpointInstance.name = "Checkpoint";
+            Checkpoint = checkpointInstance.gameObject;
             HasCheckpoint = true;
         }
         else if(Input.GetKeyDown(KeyCode.E) && HasCheckpoint)
