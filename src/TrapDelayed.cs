@@ -22,14 +22,14 @@ public class TrapDelayed : MonoBehaviour
         {
             // The wall appears one second later; if the trap is destroyed first, the pending
             // Invoke is dropped.
-            Invoke("DoSomething", 1.0f);
+            Invoke("DropWall", 1.0f);
         }
     }
 
     /// <summary>
     /// Same as Trap: a second entry within the second replaces the wall kept in Wall.
     /// </summary>
-    void DoSomething()
+    void DropWall()
     {
         Transform currentTransform = null;
 
